@@ -79,7 +79,7 @@ namespace Amazon.Fuel.Plugin.Notifications
             }
         }
 
-        private void CallbackFromToastNofication(Windows.UI.Notifications.ToastNotification sender, NotificationResponse response)
+        private void CallbackFromToastNotification(Windows.UI.Notifications.ToastNotification sender, NotificationResponse response)
         {
             _metrics.AddAvailabilityValue(
                 MetricStrings.SOURCE_Notifications,
@@ -101,7 +101,7 @@ namespace Amazon.Fuel.Plugin.Notifications
                 MetricStrings.METRIC_Activated
             );
 
-            CallbackFromToastNofication(sender, NotificationResponse.ACTIVATED);
+            CallbackFromToastNotification(sender, NotificationResponse.ACTIVATED);
         }
 
         private void ToastNotificationCallback_Dismissed(Windows.UI.Notifications.ToastNotification sender, object args)
@@ -111,12 +111,12 @@ namespace Amazon.Fuel.Plugin.Notifications
                 MetricStrings.METRIC_Dismissed
             );
 
-            CallbackFromToastNofication(sender, NotificationResponse.DISMISSED);
+            CallbackFromToastNotification(sender, NotificationResponse.DISMISSED);
         }
 
         private void ToastNotificationCallback_Failed(Windows.UI.Notifications.ToastNotification sender, object args)
         {
-            CallbackFromToastNofication(sender, NotificationResponse.FAILED);
+            CallbackFromToastNotification(sender, NotificationResponse.FAILED);
         }
     }
 }
